@@ -82,6 +82,11 @@ namespace nflib
     {
         private byte[] rsaRes;
 
+        public RSAResult(byte[] rsaRes)
+        {
+            this.rsaRes = rsaRes;
+        }
+
         /// <summary>
         /// This hands back the internal array itself, so a caller that edits it also changes what
         /// AsString and AsBase64String return.

@@ -1,0 +1,20 @@
+using Microsoft.VisualBasic.ApplicationServices;
+using Microsoft.VisualBasic.Devices;
+
+namespace nflib.My
+{
+    /// <summary>My.Computer</summary>
+    internal sealed class n : Computer
+    {
+    }
+
+    /// <summary>My.Application</summary>
+    internal sealed class m : ApplicationBase
+    {
+    }
+
+    /// <summary>My.WebServices: the holder of the library's web services.</summary>
+    internal sealed class p
+    {
+    }
+}
