@@ -20,7 +20,7 @@ namespace Evbefen
       PictureBox picture = animation as PictureBox;
 
       // The relative path resolves against the current working directory.
-      picture.Load("Aspects\\animationWait.gif");
+      picture.Load(System.IO.Path.Combine("Aspects", "animationWait.gif"));
       picture.Visible = true;
     }
 

@@ -186,7 +186,7 @@ namespace Evbefen
                                 Name = "Downtime",
                                 DataLabelsPaint = new SolidColorPaint(SKColor.Parse("#000000")),
                                 DataLabelsSize = 14,
-                                DataLabelsFormatter = point => point.PrimaryValue.ToString("N2")+"%",
+                                DataLabelsFormatter = point => point.Coordinate.PrimaryValue.ToString("N2")+"%",
                                 Fill = new SolidColorPaint(SKColor.Parse("#e30613"))
                             },
                            new PieSeries<double>
@@ -195,7 +195,7 @@ namespace Evbefen
                                 Name = "Uptime",
                                 DataLabelsPaint = new SolidColorPaint(SKColor.Parse("#000000")),
                                 DataLabelsSize = 14,
-                                DataLabelsFormatter = point => point.PrimaryValue.ToString("N2")+"%",
+                                DataLabelsFormatter = point => point.Coordinate.PrimaryValue.ToString("N2")+"%",
                                 Fill = new SolidColorPaint(SKColor.Parse("#b8c419"))
                             }
                         },
