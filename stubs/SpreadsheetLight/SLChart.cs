@@ -54,7 +54,7 @@ namespace SpreadsheetLight.Charts
 
         internal SLSheet Sheet { get; }
         internal (int r1, int c1, int r2, int c2) Block { get; }
-        internal double Top, Left, Bottom = 15, Right = 7.5;
+        internal double Top, Left, Bottom, Right;
         internal bool TitleShown, TitleOverlay;
 
         public SLTitle Title { get; } = new SLTitle();
@@ -62,6 +62,7 @@ namespace SpreadsheetLight.Charts
         public SLAxis PrimaryValueAxis { get; } = new SLAxis();
         public SLLegend Legend { get; } = new SLLegend();
 
+        /// <summary>The one type there is: smooth lines with markers.</summary>
         public void SetChartType(SLScatterChartType chartType)
         {
         }
@@ -137,6 +138,7 @@ namespace SpreadsheetLight.Charts
                     new C.Index { Val = index }, new C.Order { Val = index },
                     new C.SeriesText(new C.StringReference(new C.Formula(sheet.Reference(r, c1, r, c1)),
                         new C.StringCache(new C.PointCount { Val = 1 }, new C.StringPoint(new C.NumericValue(name)) { Index = 0 }))),
+                    Line(index), new C.Marker(new C.Symbol { Val = C.MarkerStyleValues.Auto }, Line(index)),
                     new C.XValues(Numbers(sheet.Reference(r1, c1 + 1, r1, c2), xs)),
                     new C.YValues(Numbers(sheet.Reference(r, c1 + 1, r, c2), ys)),
                     new C.Smooth { Val = true }));
@@ -153,6 +155,16 @@ namespace SpreadsheetLight.Charts
                 new C.Legend(new C.LegendPosition { Val = chart.Legend.LegendPosition }, new C.Overlay { Val = false }),
                 new C.PlotVisibleOnly { Val = true });
             return new C.ChartSpace(content);
+        }
+
+        private static readonly string[] Colours = { "4472C4", "ED7D31", "A5A5A5", "FFC000", "5B9BD5", "70AD47" };
+
+        /// <summary>A series' colour (lines and markers), taken in turn from a six-colour palette.</summary>
+        private static C.ChartShapeProperties Line(uint index)
+        {
+            string colour = Colours[index % Colours.Length];
+            return new C.ChartShapeProperties(new A.SolidFill(new A.RgbColorModelHex { Val = colour }),
+                new A.Outline(new A.SolidFill(new A.RgbColorModelHex { Val = colour })) { Width = 19050 });
         }
 
         private static C.NumberReference Numbers(string reference, List<object> values)
