@@ -61,6 +61,8 @@ namespace SLA_Calculator.View
       this.tabSla.Text = "SLA";
       this.tabForecast.Text = "Forecast";
       this.tabSettings.Text = "Settings";
+      this.tabControl.Size = new System.Drawing.Size(980, 630);
+      this.tabSla.Size = this.tabForecast.Size = this.tabSettings.Size = new System.Drawing.Size(972, 604);
       // tabSla
       this.comboGroups.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
       this.comboGroups.Location = new System.Drawing.Point(90, 12);
