@@ -15,9 +15,11 @@ using Excel = Microsoft.Office.Interop.Excel;
 // the first hot spot (direction 90) and, at M1's first hot spot, a table with no amplitude column (value 7).
 public class GaldalorTests
 {
+    private static readonly string Listing = Path.Combine(Path.GetDirectoryName(typeof(GaldalorTests).Assembly.Location), "GaldalorListing.txt");
+
     private static SortedDictionary<string, List<MemberHotSpotData>> Map(string file = null)
     {
-        var info = new FileInfo(file ?? Path.Combine(Path.GetDirectoryName(typeof(GaldalorTests).Assembly.Location), "GaldalorListing.txt"));
+        var info = new FileInfo(file ?? Listing);
         return CreateStressTransferFunctionData.CreateMemberMap(ref info);
     }
 
@@ -107,9 +109,24 @@ public class GaldalorTests
     }
 
     [Fact]
+    public void ExcelGraphStacksEachDirectionGroupsChartWithItsOwnDirections()
+    {
+        var hotSpot = Map()["M1"][0];
+        hotSpot.DirectionAndTransferData.Insert(0, Map()["M2"][0].DirectionAndTransferData[0]);
+        var sheet = new Excel.Worksheet();
+        CreateStressTransferFunctionExcelGraph.Create(ref sheet, new List<MemberHotSpotData> { hotSpot });
+
+        var charts = (Excel.ChartObjects)sheet.ChartObjects(Type.Missing);
+        Assert.Equal(new[] { 80.0, 480.0 }, charts.Select(c => c.Top));
+        Assert.Equal(new[] { "Wave direction = 0", "Wave direction = 90", "Wave direction = 180" },
+            ((Excel.SeriesCollection)charts[1].Chart.SeriesCollection(Type.Missing)).Select(s => s.Name));
+    }
+
+    [Fact]
     public void ParserAppendsLaterRunsAndDropsStrayOrAmplitudeLessTables()
     {
         var map = Map();
+        using (File.Open(Listing, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
         Assert.Equal(new[] { 1, 3 }, map["M2"].Select(h => h.HotSpotNumber));
         Assert.Equal(new[] { 1, 2 }, map["M1"].Select(h => h.HotSpotNumber));
         var first = map["M2"][0];
@@ -121,12 +138,12 @@ public class GaldalorTests
     }
 
     [Fact]
-    public void ANumberThatDoesNotParseStopsTheParse()
+    public void ANumberThatDoesNotParseStopsTheParseAndFreesTheListing()
     {
         var file = Path.GetTempFileName();
-        File.WriteAllLines(file, File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(GaldalorTests).Assembly.Location), "GaldalorListing.txt"))
-            .Select(l => l == "    0.20   5.00" ? "    0.20   5,0x" : l));
+        File.WriteAllLines(file, File.ReadAllLines(Listing).Select(l => l == "    0.20   5.00" ? "    0.20   5,0x" : l));
         Assert.Throws<FormatException>(() => Map(file));
+        using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
     }
 
     [Fact]

@@ -38,12 +38,14 @@ namespace GALDALOR.Sesam.Framework.TFV
         private void CreateTheWorkBook(SLDocument sl, ref SortedDictionary<string, List<MemberHotSpotData>> stfd)
         {
             bool isFirst = true;
+            string firstSheetName = SLDocument.DefaultFirstSheetName;
             foreach (var dataForMember in stfd)
             {
                 string memberId = dataForMember.Key;
                 if (isFirst)
                 {
                     sl.RenameWorksheet(SLDocument.DefaultFirstSheetName, memberId);
+                    firstSheetName = memberId;
                     isFirst = false;
                 }
                 else
@@ -55,7 +57,7 @@ namespace GALDALOR.Sesam.Framework.TFV
                 worksheet.CreateAnExcelWorksheet(sl, dataForMember.Value);
                 
             }
-            sl.SelectWorksheet(SLDocument.DefaultFirstSheetName);
+            sl.SelectWorksheet(firstSheetName);
 
         }
     }

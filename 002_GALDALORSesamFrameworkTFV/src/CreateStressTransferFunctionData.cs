@@ -20,40 +20,51 @@ namespace GALDALOR.Sesam.Framework.TFV
             string currentMemberId = string.Empty;
             var memberHotSpotData = new MemberHotSpotData();
             var ml = new List<MemberHotSpotData>();
-            string line = sr.ReadLine();
-            while (line != null)
+            try
             {
-                // Helpers that consume lines leave `line` on the next unread line, so these
-                // branches do not read again.
-                if (line.Contains("Hotspot stress transfer function"))
+                string line = sr.ReadLine();
+                while (line != null)
                 {
-                    AddMemberHotSpotData(ref currentMemberId, ref sr, ref line, ref memberHotSpotData, ref ml, ref memberMap);
-                }
-                else if (line.Contains("Direction") && line.Contains("Wave Frequency"))
-                {
-                    // Only tables whose header names an amplitude column are parsed. Other
-                    // matching headers are skipped.
-                    if (line.Contains("Stress Amp.") || line.Contains("HSSR T.F."))
+                    // Helpers that consume lines leave `line` on the next unread line, so these
+                    // branches do not read again.
+                    if (line.Contains("Hotspot stress transfer function"))
                     {
-                        List<DirectionAndTransfer> datList = GetDirectionAndTransferData(ref sr, ref line);
-                        // A table found before the first hot-spot header goes into the initial
-                        // record, which is never added to the map.
-                        memberHotSpotData.DirectionAndTransferData.Add(datList);
+                        AddMemberHotSpotData(ref currentMemberId, ref sr, ref line, ref memberHotSpotData, ref ml, ref memberMap);
+                    }
+                    else if (line.Contains("Direction") && line.Contains("Wave Frequency"))
+                    {
+                        // Only tables whose header names an amplitude column are parsed. Other
+                        // matching headers are skipped.
+                        if (line.Contains("Stress Amp.") || line.Contains("HSSR T.F."))
+                        {
+                            List<DirectionAndTransfer> datList = GetDirectionAndTransferData(ref sr, ref line);
+                            // A table found before the first hot-spot header goes into the initial
+                            // record, which is never added to the map.
+                            memberHotSpotData.DirectionAndTransferData.Add(datList);
+                        }
+                        else
+                        {
+                            line = sr.ReadLine();
+                        }
                     }
                     else
                     {
                         line = sr.ReadLine();
                     }
                 }
-                else
-                {
-                    line = sr.ReadLine();
-                }
-            }
 
-            // The last data in the map will not be updated inside the loop above, so update it here...
-            UpdateMemberMap(ref currentMemberId, ref ml, ref memberMap);
-            return memberMap;
+                // The last data in the map will not be updated inside the loop above, so update it here,
+                // unless no hot spot was found at all...
+                if (!string.IsNullOrEmpty(currentMemberId))
+                {
+                    UpdateMemberMap(ref currentMemberId, ref ml, ref memberMap);
+                }
+                return memberMap;
+            }
+            finally
+            {
+                sr.Dispose();
+            }
         }
 
         private static void AddMemberHotSpotData(ref string currentMemberId, ref StreamReader sr, ref string line,

@@ -55,6 +55,8 @@ namespace GALDALOR.Sesam.Framework.TFV
         foreach (var actDirection in hotspot.DirectionAndTransferData)
         {
           var newDirection = true;
+          // Each group's chart names its series from its own directions only.
+          excelChartHeader.Direction.Clear();
           // A null first cell marks a group with no rows, which produces no chart.
           var excelChartRanges = new ExcelChartRanges { FirstCellInRange = null };
 
@@ -72,12 +74,11 @@ namespace GALDALOR.Sesam.Framework.TFV
             // closing the chart data block.
             excelChartRanges.LastCellInRange = excelWorkSheet.Cells[irow, icol];
             CreateTheGraph(ref excelChartHeader, ref excelChartPosition, ref excelWorkSheet, ref excelChartRanges);
+
+            // Moves the next chart down by one chart height plus the gap, e.g. 80 + 350 + 50 = 480.
+            excelChartPosition.Top = excelChartPosition.Top + excelChartPosition.Height + excelChartPosition.Skip;
           }
         }
-
-        // Moves the next hot spot's charts down by one chart height plus the gap, e.g. 80 + 350 +
-        // 50 = 480. Charts of several groups in the same hot spot share this Top and overlap.
-        excelChartPosition.Top = excelChartPosition.Top + excelChartPosition.Height + excelChartPosition.Skip;
       }
     }
 
@@ -100,8 +101,8 @@ namespace GALDALOR.Sesam.Framework.TFV
       irow++;
       icol = 0;
 
-      // Direction labels are collected in row order; CreateTheGraph names each series from this
-      // list by index.
+      // Direction labels of the group are collected in row order; CreateTheGraph names each series
+      // from this list by index.
       excelChartHeader.Direction.Add(dir.Direction.ToString(CultureInfo.InvariantCulture));
 
       if (newFwkFile)
@@ -174,7 +175,7 @@ namespace GALDALOR.Sesam.Framework.TFV
       foreach (
         Excel.Series series in (Excel.SeriesCollection) chart.SeriesCollection(Type.Missing))
       {
-        // Throws if the chart yields more series than directions collected for this hot spot.
+        // Throws if the chart yields more series than directions collected for this group.
         series.Name = "Wave direction = " + excelChartHeader.Direction[i++];
       }
 
