@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -92,6 +93,16 @@ public class EvbefenTests
         return Regex.Replace(text, "[ \\n]+", " ");
     }
 
+    static List<List<string>> Rows(string xlsx)
+    {
+        using (var book = SpreadsheetDocument.Open(xlsx, false))
+        {
+            var strings = book.WorkbookPart.SharedStringTablePart?.SharedStringTable.Elements<DocumentFormat.OpenXml.Spreadsheet.SharedStringItem>().Select(s => s.InnerText).ToList();
+            return book.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>()
+                .Select(r => r.Elements<DocumentFormat.OpenXml.Spreadsheet.Cell>().Select(c => c.DataType?.Value == DocumentFormat.OpenXml.Spreadsheet.CellValues.SharedString ? strings[int.Parse(c.InnerText)] : c.InnerText).ToList()).ToList();
+        }
+    }
+
     static UtDtProfile Profile(int id, string device, double dt) =>
         new UtDtProfile { SensorId1 = id, GroupParent = "Servers", DeviceParent = device, Name = "Ping", UT = 100 - dt, DT = dt, Downfall = dt > 0 ? 1 : 0, Coverage = 100 };
 
@@ -122,16 +133,11 @@ public class EvbefenTests
             await form.Export(Path.Combine(folder, "sla.xml"), 2);
             await form.Report(Path.Combine(folder, "sla.pdf"));
 
-            using (var book = SpreadsheetDocument.Open(Path.Combine(folder, "sla.xlsx"), false))
-            {
-                var strings = book.WorkbookPart.SharedStringTablePart?.SharedStringTable.Elements<DocumentFormat.OpenXml.Spreadsheet.SharedStringItem>().Select(s => s.InnerText).ToList();
-                var rows = book.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>()
-                    .Select(r => r.Elements<DocumentFormat.OpenXml.Spreadsheet.Cell>().Select(c => c.DataType?.Value == DocumentFormat.OpenXml.Spreadsheet.CellValues.SharedString ? strings[int.Parse(c.InnerText)] : c.InnerText).ToList()).ToList();
-                Assert.Equal(4, rows.Count);
-                Assert.Equal(new[] { "Id", "Group", "Device", "Sensors Name", "Uptime", "Uptime (raw)", "Downtime", "Downtime (raw)", "Downfall", "Start date", "End date" }, rows[0]);
-                Assert.Equal(new[] { "1001", "Servers", "web01", "Ping", "82.143%", "82.143", "17.857%", "17.857", "2", "10/03/2025 00:00:00", "17/03/2025 00:00:00" }, rows[1]);
-                Assert.Equal(new[] { "Total Uptime AVG:", "76.786%", "Total Downtime AVG:", "23.214%" }, rows[3].Where(c => c != "").ToArray());
-            }
+            var rows = Rows(Path.Combine(folder, "sla.xlsx"));
+            Assert.Equal(4, rows.Count);
+            Assert.Equal(new[] { "Id", "Group", "Device", "Sensors Name", "Uptime", "Uptime (raw)", "Downtime", "Downtime (raw)", "Downfall", "Start date", "End date" }, rows[0]);
+            Assert.Equal(new[] { "1001", "Servers", "web01", "Ping", "82.143%", "82.143", "17.857%", "17.857", "2", "10/03/2025 00:00:00", "17/03/2025 00:00:00" }, rows[1]);
+            Assert.Equal(new[] { "Total Uptime AVG:", "76.786%", "Total Downtime AVG:", "23.214%" }, rows[3].Where(c => c != "").ToArray());
             var xml = new XmlDocument();
             xml.Load(Path.Combine(folder, "sla.xml"));
             Assert.Equal(new[] { "1001", "1011" }, xml.SelectNodes("/Monitoreo/Sensor/ID").Cast<XmlNode>().Select(n => n.InnerText));
@@ -257,6 +263,18 @@ public class EvbefenTests
     public void DatesSamplesAndIntervalsOfAPeriod()
     {
         Assert.Equal((Monday, Sunday.AddDays(1)), actions.newDates(Monday.AddHours(15), Sunday.AddHours(8)));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal((Monday, Sunday.AddDays(1)), actions.newDates(Monday.AddHours(15), Sunday.AddHours(8)));
+            string book = Path.GetTempFileName() + ".xlsx";
+            UtDtProfile profile = Profile(1001, "web01", 25);
+            profile.Start = Monday;
+            commands.saveFileDeviceSensorAVG(book, 1, new List<UtDtProfile> { profile }, 25, 75);
+            Assert.Equal("10/03/2025 00:00:00", Rows(book)[1][9]);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
         Assert.Equal(168, actions.cantResults(Monday, Sunday.AddDays(1), 3600));
         Assert.Equal(47, actions.cantResults(Monday, Monday.AddDays(2).AddMinutes(-1), 3600));
         var combo = new ComboBox { BindingContext = new BindingContext() };
@@ -275,6 +293,28 @@ public class EvbefenTests
         Assert.Throws<ArgumentException>(() => actions.Interpolate(1, x, new double[] { 1, 2 }));
         var history = PrtgSession.prtgClient.GetSensorHistory(1001, 86400, Sunday, Monday, 1);
         Assert.Null(actions.GenerateForecastPlot(history, 1001, "web01", "Ping", "Ping Time"));
+
+        // A server that has only three daily records (newest first) of the week: Monday 20, Tuesday 21, Wednesday 22.
+        string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(folder, "api"));
+        new XElement("histdata", Enumerable.Range(0, 3).Select(d => new XElement("item", new XElement("datetime", Monday.AddDays(2 - d).ToString("yyyy-MM-dd HH:mm:ss")),
+            new XElement("value", new XAttribute("channel", "Ping Time"), 22 - d), new XElement("coverage", "100 %")))).Save(Path.Combine(folder, "api", "historicdata.xml"));
+        PrtgClient server = PrtgSession.prtgClient;
+        PrtgSession.prtgClient = new PrtgClient(new Uri(folder).AbsoluteUri, "prtgadmin", "1234567890");
+        try
+        {
+            ForescastObjectClass forecast = actions.calculateForecast(1001, Monday, Sunday.AddDays(1), "ping", 7);
+            Assert.Equal(new[] { 20.0, 21, 22, 27, 28, 29 }, forecast.InterpolationPredictionsList.Select(p => Math.Round(p.Prediction, 6)));
+        }
+        finally { PrtgSession.prtgClient = server; }
+    }
+
+    [Fact]
+    public void SlaGridFillsWithoutTheTotalsLabels()
+    {
+        var grid = new DataGridView { BindingContext = new BindingContext() };
+        commands.FillDevicesSenseorUtDtAVG(new List<string> { "web01" }, new List<UtDtProfile> { Profile(1001, "web01", 25) }, grid);
+        Assert.Equal(new[] { "25%" }, Column(grid, "Downtime"));
     }
 
     [Fact]

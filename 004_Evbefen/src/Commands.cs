@@ -92,7 +92,7 @@ namespace Evbefen
                 dtIntervalos.Rows.Add("60 min", 3600);
             }
 
-            else if (difference.TotalDays >= 8)
+            else if (difference.TotalDays > 7)
             {
                 dtIntervalos.Rows.Add("60 min", 3600);
             }
@@ -224,8 +224,10 @@ namespace Evbefen
 
             double dtavg = Math.Round(avgTotalDt, 3);
             double avgUt = Math.Round(avgTotalUt, 3);
-            Dt.Text = string.Format("Total downtime AVG: {0}%", dtavg);
-            Ut.Text = string.Format("Total uptime AVG: {0}%", avgUt);
+            if (Dt != null)
+                Dt.Text = string.Format("Total downtime AVG: {0}%", dtavg);
+            if (Ut != null)
+                Ut.Text = string.Format("Total uptime AVG: {0}%", avgUt);
 
         }
         /// <summary>
@@ -363,43 +365,45 @@ namespace Evbefen
 
                 case 1:
 
-                    SLDocument sl = new SLDocument();
-
-                    DataTable dtFile = new DataTable();
-                    dtFile.Columns.Add("Id", typeof(System.String));
-                    dtFile.Columns.Add("Group", typeof(System.String));
-                    dtFile.Columns.Add("Device", typeof(System.String));
-                    dtFile.Columns.Add("Sensors Name", typeof(System.String));
-                    dtFile.Columns.Add("Uptime", typeof(System.String));
-                    // The raw columns carry the bare numbers next to the percent-formatted text,
-                    // for use in later calculations.
-                    dtFile.Columns.Add("Uptime (raw)", typeof(System.String));
-                    dtFile.Columns.Add("Downtime", typeof(System.String));
-                    dtFile.Columns.Add("Downtime (raw)", typeof(System.String));
-                    dtFile.Columns.Add("Downfall", typeof(System.String));
-                    dtFile.Columns.Add("Start date", typeof(System.String));
-                    dtFile.Columns.Add("End date", typeof(System.String));
-
-                    foreach (UtDtProfile sensor in sensors)
+                    using (SLDocument sl = new SLDocument())
                     {
 
-                        // Dates are written with a fixed dd/MM/yyyy HH:mm:ss pattern. This keeps
-                        // the spreadsheet the same whatever the machine's culture.
-                        dtFile.Rows.Add(sensor.SensorId1, sensor.GroupParent, sensor.DeviceParent, sensor.Name, String.Format("{0}%", sensor.UT), sensor.UT, String.Format("{0}%", sensor.DT), sensor.DT, sensor.Downfall, sensor.Start.ToString("dd/MM/yyyy HH:mm:ss"), sensor.End.ToString("dd/MM/yyyy HH:mm:ss"));
+                        DataTable dtFile = new DataTable();
+                        dtFile.Columns.Add("Id", typeof(System.String));
+                        dtFile.Columns.Add("Group", typeof(System.String));
+                        dtFile.Columns.Add("Device", typeof(System.String));
+                        dtFile.Columns.Add("Sensors Name", typeof(System.String));
+                        dtFile.Columns.Add("Uptime", typeof(System.String));
+                        // The raw columns carry the bare numbers next to the percent-formatted text,
+                        // for use in later calculations.
+                        dtFile.Columns.Add("Uptime (raw)", typeof(System.String));
+                        dtFile.Columns.Add("Downtime", typeof(System.String));
+                        dtFile.Columns.Add("Downtime (raw)", typeof(System.String));
+                        dtFile.Columns.Add("Downfall", typeof(System.String));
+                        dtFile.Columns.Add("Start date", typeof(System.String));
+                        dtFile.Columns.Add("End date", typeof(System.String));
 
+                        foreach (UtDtProfile sensor in sensors)
+                        {
+
+                            // Dates are written with a fixed dd/MM/yyyy HH:mm:ss pattern. This keeps
+                            // the spreadsheet the same whatever the machine's culture.
+                            dtFile.Rows.Add(sensor.SensorId1, sensor.GroupParent, sensor.DeviceParent, sensor.Name, String.Format("{0}%", sensor.UT), sensor.UT, String.Format("{0}%", sensor.DT), sensor.DT, sensor.Downfall, sensor.Start.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), sensor.End.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
+
+                        }
+
+                        // The totals row is positional. Its labels and values land under the Group,
+                        // Device, Sensors Name and Uptime headers, and the remaining cells stay empty.
+                        // Averages here are rounded to three decimals.
+                        dtFile.Rows.Add("", "Total Uptime AVG:", String.Format("{0}%", Math.Round(utavg, 3)), "Total Downtime AVG:", String.Format("{0}%", Math.Round(dtavg, 3)), "");
+
+
+
+                        // The final true writes the column names as a header in row 1, so sensor rows
+                        // start at row 2.
+                        sl.ImportDataTable(1, 1, dtFile, true);
+                        sl.SaveAs(savePath);
                     }
-
-                    // The totals row is positional. Its labels and values land under the Group,
-                    // Device, Sensors Name and Uptime headers, and the remaining cells stay empty.
-                    // Averages here are rounded to three decimals.
-                    dtFile.Rows.Add("", "Total Uptime AVG:", String.Format("{0}%", Math.Round(utavg, 3)), "Total Downtime AVG:", String.Format("{0}%", Math.Round(dtavg, 3)), "");
-
-
-
-                    // The final true writes the column names as a header in row 1, so sensor rows
-                    // start at row 2.
-                    sl.ImportDataTable(1, 1, dtFile, true);
-                    sl.SaveAs(savePath);
 
                     break;
 

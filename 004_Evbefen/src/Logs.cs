@@ -57,9 +57,7 @@ namespace Evbefen
 
       if (aForce)
       {
-        // Only the exception is passed, so the Message and StackTrace placeholders stay unfilled
-        // in the rendered text.
-        Logger.Error(aException, "Message: {Message}. Debug Info: {StackTrace}.");
+        Logger.Error(aException, "Message: {Message}. Debug Info: {StackTrace}.", aException.Message, aException.StackTrace);
       }
       // The debug file always gets the error, whether or not aForce is set.
       Debug($"Error Message: {aException.Message}. Debug Info: {aException.StackTrace}.");

@@ -229,7 +229,10 @@ namespace Evbefen
             }
             catch
             {
-                return sensors;
+                // The selection goes back to the "all" entry too, and the caller gets the error
+                // instead of a partial list.
+                device.SelectedIndex = 0;
+                throw;
             }
         }
 
@@ -312,8 +315,8 @@ namespace Evbefen
         {
             
             DateTime newStart, newEnd;
-            string dateStringStart = start.ToString("dd/MM/yyyy") + " 00:00:00"; //retrieves the start date with the hour in 00:00:00
-            string dateStringEnd = end.ToString("dd/MM/yyyy") + " 00:00:00";
+            string dateStringStart = start.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " 00:00:00"; //retrieves the start date with the hour in 00:00:00
+            string dateStringEnd = end.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " 00:00:00";
             
             if (DateTime.TryParseExact(dateStringStart, "dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture,
                                         System.Globalization.DateTimeStyles.None, out DateTime result))
@@ -519,13 +522,13 @@ namespace Evbefen
 
             int amount = cantResults(startDate, endDate, 86400); // compute total amount of registries to be taken 
        
-            // 86400 seconds asks for one averaged record per day. Hist must hold no more than
-            // amount records, since the arrays below are sized by amount.
+            // 86400 seconds asks for one averaged record per day. The arrays below are sized by the
+            // records the server returned, which can be fewer than amount.
             List<SensorHistoryRecord> Hist = PrtgSession.prtgClient.GetSensorHistory(sensorId, 86400, endDate, startDate, amount); //Retrieves the historial data of the sensor
-            double[] historyValue = new double[amount]; //var to store the history data 
+            double[] historyValue = new double[Hist.Count]; //var to store the history data 
 
-            double[] x = new double[amount];
-            DateTime[] historyX = new DateTime[amount];
+            double[] x = new double[Hist.Count];
+            DateTime[] historyX = new DateTime[Hist.Count];
             // History comes newest first. Reversing it makes x ascending, which Interpolate needs.
             Hist.Reverse(); // reverse the order of the list to work in the correct order
             int i = 0;
@@ -736,7 +739,7 @@ namespace Evbefen
                 {
                     Index = next,
                     Day = first,
-                    Value = channelHistory.OrderBy(c => c.Day).Last().Value - (slope * (next - channelHistory.Count))
+                    Value = channelHistory.OrderBy(c => c.Day).Last().Value + (slope * (next - channelHistory.Count))
                 });
                 first = first.AddDays(1);
             }

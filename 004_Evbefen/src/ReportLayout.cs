@@ -206,9 +206,9 @@ namespace Evbefen
                     // size, so the 200-high bordered box, minus its top padding, must stay taller
                     // than the chart or the drawing overflows the frame.
                     chart.SaveImage(canvas);
-                    // The returned image is not used; the drawing that appears in the PDF is the
-                    // one made on the previous line.
-                    var image = chart.GetImage();
+                    // The returned image is not used and is released when this block ends; the
+                    // drawing that appears in the PDF is the one made on the previous line.
+                    using var image = chart.GetImage();
 
                 });
             });
