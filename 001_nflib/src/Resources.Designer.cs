@@ -12,7 +12,7 @@ using System.Runtime.CompilerServices;
 [HideModuleName]
 [DebuggerNonUserCode]
 [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
-internal sealed class Resources2
+internal sealed class Resources
 {
 	private static ResourceManager resourceMan;
 
@@ -26,7 +26,7 @@ internal sealed class Resources2
 		{
 			if (resourceMan == null)
 			{
-				resourceMan = new ResourceManager("nflib.Resources", typeof(Resources2).Assembly);
+				resourceMan = new ResourceManager("nflib.Resources", typeof(Resources).Assembly);
 			}
 			return resourceMan;
 		}

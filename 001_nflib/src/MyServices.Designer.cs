@@ -13,23 +13,23 @@ using System.Runtime.InteropServices;
 [StandardModule]
 [HideModuleName]
 [GeneratedCode("MyTemplate", "11.0.0.0")]
-internal sealed partial class MyServices2
+internal sealed partial class MyServices
 {
 	[ComVisible(false)]
 	[EditorBrowsable(EditorBrowsableState.Never)]
-	internal sealed class ContextProvider<T0> where T0 : new()
+	internal sealed class ContextProvider<T> where T : new()
 	{
-		private readonly ContextValue<T0> context = new ContextValue<T0>();
+		private readonly ContextValue<T> context = new ContextValue<T>();
 
-		internal T0 Instance
+		internal T Instance
 		{
 			[DebuggerHidden]
 			get
 			{
-				T0 value = context.Value;
+				T value = context.Value;
 				if (value == null)
 				{
-					value = new T0();
+					value = new T();
 					context.Value = value;
 				}
 				return value;
@@ -37,16 +37,16 @@ internal sealed partial class MyServices2
 		}
 	}
 
-	private static readonly ContextProvider<n> computer = new ContextProvider<n>();
+	private static readonly ContextProvider<MyComputer> computer = new ContextProvider<MyComputer>();
 
-	private static readonly ContextProvider<m> application = new ContextProvider<m>();
+	private static readonly ContextProvider<MyApplication> application = new ContextProvider<MyApplication>();
 
 	private static readonly ContextProvider<User> user = new ContextProvider<User>();
 
-	private static readonly ContextProvider<p> webServices = new ContextProvider<p>();
+	private static readonly ContextProvider<MyWebServices> webServices = new ContextProvider<MyWebServices>();
 
 	[HelpKeyword("My.Computer")]
-	internal static n Computer
+	internal static MyComputer Computer
 	{
 		[DebuggerHidden]
 		get
@@ -56,7 +56,7 @@ internal sealed partial class MyServices2
 	}
 
 	[HelpKeyword("My.Application")]
-	internal static m Application
+	internal static MyApplication Application
 	{
 		[DebuggerHidden]
 		get
@@ -76,7 +76,7 @@ internal sealed partial class MyServices2
 	}
 
 	[HelpKeyword("My.WebServices")]
-	internal static p WebServices
+	internal static MyWebServices WebServices
 	{
 		[DebuggerHidden]
 		get
