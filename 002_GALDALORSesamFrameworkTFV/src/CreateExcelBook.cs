@@ -149,8 +149,7 @@ namespace GALDALOR.Sesam.Framework.TFV
             document.WorkbookPart.Workbook = new Workbook();
             document.WorkbookPart.Workbook.Append(new BookViews(new WorkbookView()));
             var workbookStylesPart = document.WorkbookPart.AddNewPart<WorkbookStylesPart>("rIdStyles");
-            var stylesheet = new Stylesheet();
-            workbookStylesPart.Stylesheet = stylesheet;
+            workbookStylesPart.Stylesheet = new Stylesheet();
 
             CreateTheWorkSheets(document, ref stfd);
         }

@@ -88,13 +88,13 @@ namespace GALDALOR.Sesam.Framework.TFV
 
             int numberOfRows = 0;
             int numberOfColumns = 0;
-            bool firstDatatList = true;
+            bool firstDataList = true;
             foreach (var listOfDirection in memberHotSpot.DirectionAndTransferData)
             {
                 foreach (DirectionAndTransfer directionAndTransfer in listOfDirection)
                 {
                     int columnIndex = firstColumnIndex;
-                    if (firstDatatList)
+                    if (firstDataList)
                     {
                         numberOfColumns = directionAndTransfer.Frequencies.Count;
                         foreach (var frequencyValue in directionAndTransfer.Frequencies)
@@ -105,7 +105,7 @@ namespace GALDALOR.Sesam.Framework.TFV
                         }
                         lastColumnIndex = columnIndex;
                         columnIndex = firstColumnIndex;
-                        firstDatatList = false;
+                        firstDataList = false;
                     }
 
                     ++rowIndexUsed;
@@ -135,8 +135,7 @@ namespace GALDALOR.Sesam.Framework.TFV
             chartTop += chartHeight + 1;
 
             double newRowIndex = rowIndexUsed + 1;
-            double topValue = chartTop;
-            chartTop = Math.Max(newRowIndex, topValue);
+            chartTop = Math.Max(newRowIndex, chartTop);
             rowIndexUsed = (int)chartTop;
         
         }

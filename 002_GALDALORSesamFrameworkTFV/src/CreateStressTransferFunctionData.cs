@@ -115,8 +115,7 @@ namespace GALDALOR.Sesam.Framework.TFV
 
         private static void FillDirectionAndTransferDataList(double direction, ref List<double> frequencies, ref List<double> stressAmplitudes, ref List<DirectionAndTransfer> datList)
         {
-            var dats = new DirectionAndTransfer { Direction = direction, Frequencies = frequencies, StressAmplitudes = stressAmplitudes };
-            datList.Add(dats);
+            datList.Add(new DirectionAndTransfer { Direction = direction, Frequencies = frequencies, StressAmplitudes = stressAmplitudes });
         }
 
         /// <summary>

@@ -126,11 +126,11 @@ namespace GALDALOR.Sesam.Framework.TFV
       {
         newDirection = false;
 
-        var diff = dir.Frequencies.Count;
+        var numberOfFrequencies = dir.Frequencies.Count;
         // With 3 frequencies written into columns 2 to 4, icol is 4, so the x-axis runs from
         // column 2 to 4 and amplitudes start at column 5.
         excelChartRanges.FirstXAxisCellInRange =
-          excelWorkSheet.Cells[irow, icol + 1 - diff];
+          excelWorkSheet.Cells[irow, icol + 1 - numberOfFrequencies];
         excelChartRanges.LastXAxisCellInRange = excelWorkSheet.Cells[irow, icol];
         excelChartRanges.FirstCellInRange = excelWorkSheet.Cells[irow, icol + 1];
       }
@@ -203,19 +203,19 @@ namespace GALDALOR.Sesam.Framework.TFV
 
       xlWorkSheet.Cells[irow, ++col] = "Direction";
 
-      var variable = 0;
+      var frequencyNumber = 0;
 
       foreach (var frequency in dir.Frequencies)
       {
-        variable++;
-        xlWorkSheet.Cells[irow, ++col] = $"Frequency {variable}";
+        frequencyNumber++;
+        xlWorkSheet.Cells[irow, ++col] = $"Frequency {frequencyNumber}";
       }
 
-      variable = 0;
+      frequencyNumber = 0;
       foreach (var frequency in dir.Frequencies)
       {
-        variable++;
-        xlWorkSheet.Cells[irow, ++col] = $"Stress Amplitude {variable}";
+        frequencyNumber++;
+        xlWorkSheet.Cells[irow, ++col] = $"Stress Amplitude {frequencyNumber}";
       }
 
       // Advances the caller's row so the data row is written under the heading.

@@ -48,8 +48,7 @@ namespace GALDALOR.Sesam.Framework.TFV
       if (memoryStream == null)
         return;
 
-      var bitmap = new Bitmap(memoryStream);
-      image = bitmap;
+      image = new Bitmap(memoryStream);
     }
 
     private void UpdateComponent()
