@@ -104,7 +104,7 @@ public class EvbefenTests
     }
 
     static UtDtProfile Profile(int id, string device, double dt) =>
-        new UtDtProfile { SensorId1 = id, GroupParent = "Servers", DeviceParent = device, Name = "Ping", UT = 100 - dt, DT = dt, Downfall = dt > 0 ? 1 : 0, Coverage = 100 };
+        new UtDtProfile { SensorId = id, GroupParent = "Servers", DeviceParent = device, Name = "Ping", UT = 100 - dt, DT = dt, Downfall = dt > 0 ? 1 : 0, Coverage = 100 };
 
     [Fact]
     public async Task MainWindowComputesTheSlaOfAGroupAndExportsAndReportsIt()

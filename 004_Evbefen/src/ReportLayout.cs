@@ -108,7 +108,7 @@ namespace Evbefen
         {
             container.Table(table =>
             {
-                // Step 1 - Define the columns of the table
+                // Define the columns of the table
                 table.ColumnsDefinition(columns =>
                 {
                     // The narrow fixed column holds only the row number. The eight columns after
@@ -125,38 +125,38 @@ namespace Evbefen
                     columns.RelativeColumn(1);
                 });
 
-                // Step 2 - Define the table header
+                // Define the table header
                 table.Header(header =>
                 {
                     // The header repeats on each page the table spans. Its nine cells must keep
                     // the same order as the row cells below.
-                    header.Cell().Element(be).Text("#").FontSize(11);
-                    header.Cell().Element(be).AlignRight().Text("ID").FontSize(11);
-                    header.Cell().Element(be).AlignRight().Text("Group").FontSize(11);
-                    header.Cell().Element(be).AlignRight().Text("Device").FontSize(11);
-                    header.Cell().Element(be).AlignRight().Text("Sensor").FontSize(11);
-                    header.Cell().Element(be).AlignRight().Text("Uptime").FontSize(11);
-                    header.Cell().Element(be).AlignRight().Text("Downtime").FontSize(11);
-                    header.Cell().Element(be).AlignRight().Text("Falls").FontSize(11);
-                    header.Cell().Element(be).AlignRight().Text("Coverage").FontSize(11);
+                    header.Cell().Element(HeaderCellStyle).Text("#").FontSize(11);
+                    header.Cell().Element(HeaderCellStyle).AlignRight().Text("ID").FontSize(11);
+                    header.Cell().Element(HeaderCellStyle).AlignRight().Text("Group").FontSize(11);
+                    header.Cell().Element(HeaderCellStyle).AlignRight().Text("Device").FontSize(11);
+                    header.Cell().Element(HeaderCellStyle).AlignRight().Text("Sensor").FontSize(11);
+                    header.Cell().Element(HeaderCellStyle).AlignRight().Text("Uptime").FontSize(11);
+                    header.Cell().Element(HeaderCellStyle).AlignRight().Text("Downtime").FontSize(11);
+                    header.Cell().Element(HeaderCellStyle).AlignRight().Text("Falls").FontSize(11);
+                    header.Cell().Element(HeaderCellStyle).AlignRight().Text("Coverage").FontSize(11);
                 });
-                // Step 3 - Render the rows based on the data defined in the model
+                // Render the rows based on the data defined in the model
                 foreach (var item in Model.list)
                 {
                     // IndexOf searches the list from the start for every row, so the number is the
                     // position of the first equal item; duplicate entries repeat a number, and the
                     // cost grows with the square of the row count.
-                    table.Cell().Element(bf).Text((Model.list.IndexOf(item) + 1)).FontSize(10);
-                    table.Cell().Element(bf).AlignRight().Text(item.SensorId1).FontSize(10);
-                    table.Cell().Element(bf).AlignRight().Text(item.GroupParent).FontSize(10);
-                    table.Cell().Element(bf).AlignRight().Text(item.DeviceParent).FontSize(10);
-                    table.Cell().Element(bf).AlignRight().Text(item.Name).FontSize(10);
+                    table.Cell().Element(BodyCellStyle).Text((Model.list.IndexOf(item) + 1)).FontSize(10);
+                    table.Cell().Element(BodyCellStyle).AlignRight().Text(item.SensorId).FontSize(10);
+                    table.Cell().Element(BodyCellStyle).AlignRight().Text(item.GroupParent).FontSize(10);
+                    table.Cell().Element(BodyCellStyle).AlignRight().Text(item.DeviceParent).FontSize(10);
+                    table.Cell().Element(BodyCellStyle).AlignRight().Text(item.Name).FontSize(10);
                     // Uptime, downtime and coverage are printed as stored, with only a percent
                     // sign added; no rounding is applied here.
-                    table.Cell().Element(bf).AlignRight().Text($"{item.UT}%").FontSize(10);
-                    table.Cell().Element(bf).AlignRight().Text($"{item.DT}%").FontSize(10);
-                    table.Cell().Element(bf).AlignRight().Text($"{item.Downfall}").FontSize(10);
-                    table.Cell().Element(bf).AlignRight().Text($"{item.Coverage}%").FontSize(10);
+                    table.Cell().Element(BodyCellStyle).AlignRight().Text($"{item.UT}%").FontSize(10);
+                    table.Cell().Element(BodyCellStyle).AlignRight().Text($"{item.DT}%").FontSize(10);
+                    table.Cell().Element(BodyCellStyle).AlignRight().Text($"{item.Downfall}").FontSize(10);
+                    table.Cell().Element(BodyCellStyle).AlignRight().Text($"{item.Coverage}%").FontSize(10);
                 }
             });
         }
@@ -233,16 +233,16 @@ namespace Evbefen
         /// <summary>
         /// This is the style for header cells: semi-bold text with a solid black bottom rule.
         /// </summary>
-        internal static IContainer be(IContainer container2)
+        internal static IContainer HeaderCellStyle(IContainer container)
         {
-            return container2.DefaultTextStyle(x => x.SemiBold()).PaddingVertical(2).BorderBottom(1f).BorderColor("#000000");
+            return container.DefaultTextStyle(x => x.SemiBold()).PaddingVertical(2).BorderBottom(1f).BorderColor("#000000");
         }
         /// <summary>
         /// This is the style for body cells: a light grey bottom rule that separates the rows.
         /// </summary>
-        internal static IContainer bf(IContainer container2)
+        internal static IContainer BodyCellStyle(IContainer container)
         {
-            return container2.BorderBottom(1).BorderColor("#e0e0e0").PaddingVertical(2);
+            return container.BorderBottom(1).BorderColor("#e0e0e0").PaddingVertical(2);
         }
     }
 

@@ -10,11 +10,11 @@ namespace Evbefen
       get { return selected; }
       set { selected = value; }
     }
-    private int SensorId;
-    public int SensorId1
+    private int sensorId;
+    public int SensorId
     {
-      get { return SensorId; }
-      set { SensorId = value; }
+      get { return sensorId; }
+      set { sensorId = value; }
     }
     private string name;
     public string Name
