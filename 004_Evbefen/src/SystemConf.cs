@@ -67,32 +67,32 @@ namespace Evbefen
       XmlElement root = doc.DocumentElement;
       //Insert the new node before the root node
       doc.InsertBefore(xmlDeclaration, root);
-      XmlElement element1 = doc.CreateElement("Config");
-      doc.AppendChild(element1);
+      XmlElement configElem = doc.CreateElement("Config");
+      doc.AppendChild(configElem);
 
-      XmlElement LogoElem = doc.CreateElement("logo");
+      XmlElement logoElem = doc.CreateElement("logo");
       XmlAttribute routeAtt = doc.CreateAttribute("route");
       routeAtt.Value = System.IO.Path.Combine(Environment.CurrentDirectory, @"Aspects\renrotixLogo.jpeg");
-      LogoElem.Attributes.Append(routeAtt);
-      element1.AppendChild(LogoElem);
+      logoElem.Attributes.Append(routeAtt);
+      configElem.AppendChild(logoElem);
 
       XmlElement titleElem = doc.CreateElement("title");
       XmlAttribute titleAtt = doc.CreateAttribute("text");
       titleAtt.Value = "";
       titleElem.Attributes.Append(titleAtt);
-      element1.AppendChild(titleElem);
+      configElem.AppendChild(titleElem);
 
       XmlElement headerElem = doc.CreateElement("header");
       XmlAttribute headAtt = doc.CreateAttribute("text");
       headAtt.Value = "";
       headerElem.Attributes.Append(headAtt);
-      element1.AppendChild(headerElem);
+      configElem.AppendChild(headerElem);
 
       XmlElement footerElem = doc.CreateElement("footer");
       XmlAttribute footAtt = doc.CreateAttribute("text");
       footAtt.Value = "";
       footerElem.Attributes.Append(footAtt);
-      element1.AppendChild(footerElem);
+      configElem.AppendChild(footerElem);
 
       SaveXMLFile(doc, "config.xml");
     }
@@ -115,31 +115,31 @@ namespace Evbefen
       XmlElement root = doc.DocumentElement;
       //Insert the new node before the root node
       doc.InsertBefore(xmlDeclaration, root);
-      XmlElement element1 = doc.CreateElement("AppSettings");
-      doc.AppendChild(element1);
+      XmlElement settingsElem = doc.CreateElement("AppSettings");
+      doc.AppendChild(settingsElem);
       XmlElement userElem = doc.CreateElement("user");
       XmlAttribute userAtt = doc.CreateAttribute("username");
       userAtt.Value = user.Text;
       userElem.Attributes.Append(userAtt);
-      element1.AppendChild(userElem);
+      settingsElem.AppendChild(userElem);
 
       XmlElement tenantElem = doc.CreateElement("tenant");
       XmlAttribute tenantAtt = doc.CreateAttribute("tenant");
       tenantAtt.Value = server.Text;
       tenantElem.Attributes.Append(tenantAtt);
-      element1.AppendChild(tenantElem);
+      settingsElem.AppendChild(tenantElem);
 
-      XmlElement server1 = doc.CreateElement("domain");
-      XmlAttribute msgAttribute1 = doc.CreateAttribute("domain");
-      msgAttribute1.Value = "https://" + server.Text;
-      server1.Attributes.Append(msgAttribute1);
-      element1.AppendChild(server1);
+      XmlElement domainElem = doc.CreateElement("domain");
+      XmlAttribute domainAtt = doc.CreateAttribute("domain");
+      domainAtt.Value = "https://" + server.Text;
+      domainElem.Attributes.Append(domainAtt);
+      settingsElem.AppendChild(domainElem);
 
-      XmlElement hash1 = doc.CreateElement("passhash");
-      XmlAttribute msgAttribute3 = doc.CreateAttribute("passhash");
-      msgAttribute3.Value = password.Text;
-      hash1.Attributes.Append(msgAttribute3);
-      element1.AppendChild(hash1);
+      XmlElement passhashElem = doc.CreateElement("passhash");
+      XmlAttribute passhashAtt = doc.CreateAttribute("passhash");
+      passhashAtt.Value = password.Text;
+      passhashElem.Attributes.Append(passhashAtt);
+      settingsElem.AppendChild(passhashElem);
 
       SaveXMLFile(doc, "sla.xml");
     }
@@ -148,17 +148,17 @@ namespace Evbefen
     {
       settings = GetXMLFile("sla.xml");
       XmlDocument doc = new XmlDocument();
-      doc.Load(@settings);
+      doc.Load(settings);
 
       foreach (XmlElement element in doc.DocumentElement)
       {
         if (element.Name.Equals("user"))
         {
-          foreach (XmlAttribute att1 in element.Attributes)
+          foreach (XmlAttribute att in element.Attributes)
           {
-            if (att1.Name == "username")
+            if (att.Name == "username")
             {
-              att1.Value = user;
+              att.Value = user;
               break;
             }
           }
@@ -180,17 +180,17 @@ namespace Evbefen
     {
       settings = GetXMLFile("sla.xml");
       XmlDocument doc = new XmlDocument();
-      doc.Load(@settings);
+      doc.Load(settings);
 
       foreach (XmlElement element in doc.DocumentElement)
       {
         if (element.Name.Equals("passhash"))
         {
-          foreach (XmlAttribute att1 in element.Attributes)
+          foreach (XmlAttribute att in element.Attributes)
           {
-            if (att1.Name == "passhash")
+            if (att.Name == "passhash")
             {
-              att1.Value = pass;
+              att.Value = pass;
               break;
             }
           }
@@ -205,27 +205,27 @@ namespace Evbefen
     {
       settings = GetXMLFile("sla.xml");
       XmlDocument doc = new XmlDocument();
-      doc.Load(@settings);
+      doc.Load(settings);
 
       foreach (XmlElement element in doc.DocumentElement)
       {
         if (element.Name.Equals("tenant"))
         {
-          foreach (XmlAttribute att1 in element.Attributes)
+          foreach (XmlAttribute att in element.Attributes)
           {
-            if (att1.Name == "tenant")
+            if (att.Name == "tenant")
             {
-              att1.Value = tenant;
+              att.Value = tenant;
             }
           }
         }
         if (element.Name.Equals("domain"))
         {
-          foreach (XmlAttribute att1 in element.Attributes)
+          foreach (XmlAttribute att in element.Attributes)
           {
-            if (att1.Name == "domain")
+            if (att.Name == "domain")
             {
-              att1.Value = "https://" + tenant + ".fenvoza.com";
+              att.Value = "https://" + tenant + ".fenvoza.com";
             }
           }
         }
@@ -282,24 +282,24 @@ namespace Evbefen
     {
       settings = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"settings\config.xml");
       XmlDocument doc = new XmlDocument();
-      doc.Load(@settings);
+      doc.Load(settings);
 
       foreach (XmlElement element in doc.DocumentElement)
       {
         if (element.Name.Equals("logo"))
         {
 
-          foreach (XmlAttribute att1 in element.Attributes)
+          foreach (XmlAttribute att in element.Attributes)
           {
-            if (att1.Name == "route")
+            if (att.Name == "route")
             {
-              att1.Value = route;
+              att.Value = route;
               break;
             }
           }
         }
       }
-      doc.Save(@settings);
+      doc.Save(settings);
     }
 
     public bool changeReportTitle(string title)
@@ -313,23 +313,23 @@ namespace Evbefen
         if (!string.IsNullOrEmpty(settings) && File.Exists(settings))
         {
           XmlDocument doc = new XmlDocument();
-          doc.Load(@settings);
+          doc.Load(settings);
 
           foreach (XmlElement element in doc.DocumentElement)
           {
             if (element.Name.Equals("title"))
             {
-              foreach (XmlAttribute att1 in element.Attributes)
+              foreach (XmlAttribute att in element.Attributes)
               {
-                if (att1.Name == "text")
+                if (att.Name == "text")
                 {
-                  att1.Value = title;
+                  att.Value = title;
                   break;
                 }
               }
             }
           }
-          doc.Save(@settings);
+          doc.Save(settings);
           return true;
         }
         else
@@ -355,23 +355,23 @@ namespace Evbefen
         if (!string.IsNullOrEmpty(settings) && File.Exists(settings))
         {
           XmlDocument doc = new XmlDocument();
-          doc.Load(@settings);
+          doc.Load(settings);
 
           foreach (XmlElement element in doc.DocumentElement)
           {
             if (element.Name.Equals("header"))
             {
-              foreach (XmlAttribute att1 in element.Attributes)
+              foreach (XmlAttribute att in element.Attributes)
               {
-                if (att1.Name == "text")
+                if (att.Name == "text")
                 {
-                  att1.Value = header;
+                  att.Value = header;
                   break;
                 }
               }
             }
           }
-          doc.Save(@settings);
+          doc.Save(settings);
           return true;
         }
         else
@@ -397,23 +397,23 @@ namespace Evbefen
         if (!string.IsNullOrEmpty(settings) && File.Exists(settings))
         {
           XmlDocument doc = new XmlDocument();
-          doc.Load(@settings);
+          doc.Load(settings);
 
           foreach (XmlElement element in doc.DocumentElement)
           {
             if (element.Name.Equals("footer"))
             {
-              foreach (XmlAttribute att1 in element.Attributes)
+              foreach (XmlAttribute att in element.Attributes)
               {
-                if (att1.Name == "text")
+                if (att.Name == "text")
                 {
-                  att1.Value = footer;
+                  att.Value = footer;
                   break;
                 }
               }
             }
           }
-          doc.Save(@settings);
+          doc.Save(settings);
           return true;
         }
         else
