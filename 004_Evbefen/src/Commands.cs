@@ -205,7 +205,7 @@ namespace Evbefen
 
             foreach (UtDtProfile sensor in sensors)
             {
-                dtAVGSensors.Rows.Add(count, sensor.SensorId1, sensor.GroupParent, sensor.DeviceParent, sensor.Name, String.Format("{0}%", sensor.UT), String.Format("{0}%", sensor.DT), sensor.Downfall, String.Format("{0}%", Math.Round(sensor.Coverage, 3)));
+                dtAVGSensors.Rows.Add(count, sensor.SensorId, sensor.GroupParent, sensor.DeviceParent, sensor.Name, String.Format("{0}%", sensor.UT), String.Format("{0}%", sensor.DT), sensor.Downfall, String.Format("{0}%", Math.Round(sensor.Coverage, 3)));
                 count++;
             }
 
@@ -252,9 +252,9 @@ namespace Evbefen
             foreach (var sensor in sensors)
             {
 
-                foreach (Channel channel in channels[channels.Keys.Where(sen => sen.Id == sensor.SensorId1).FirstOrDefault()])
+                foreach (Channel channel in channels[channels.Keys.Where(sen => sen.Id == sensor.SensorId).FirstOrDefault()])
                 {
-                    dtSensors.Rows.Add(sensor.Selected, count, sensor.SensorId1, sensor.GroupParent, sensor.DeviceParent, sensor.Name, channel.Name);
+                    dtSensors.Rows.Add(sensor.Selected, count, sensor.SensorId, sensor.GroupParent, sensor.DeviceParent, sensor.Name, channel.Name);
 
                 }
                
@@ -287,11 +287,11 @@ namespace Evbefen
                 }
             }
 
-            foreach (Group alert in validGroups)
+            foreach (Group group in validGroups)
             {
                 // The Value column holds the Group object itself, so SelectedValue returns a Group
                 // rather than an id.
-                sensorsgroup.Rows.Add(alert.Name, alert);
+                sensorsgroup.Rows.Add(group.Name, group);
 
             }
 
@@ -316,10 +316,10 @@ namespace Evbefen
             sensorsgroup.Rows.Add("All", "all");
             if (devices != null)
             {
-                foreach (var sensor in devices)
+                foreach (var device in devices)
                 {
 
-                    sensorsgroup.Rows.Add(sensor.Name, sensor.Id);
+                    sensorsgroup.Rows.Add(device.Name, device.Id);
                 }
 
                 combo.DataSource = sensorsgroup;
@@ -388,7 +388,7 @@ namespace Evbefen
 
                             // Dates are written with a fixed dd/MM/yyyy HH:mm:ss pattern. This keeps
                             // the spreadsheet the same whatever the machine's culture.
-                            dtFile.Rows.Add(sensor.SensorId1, sensor.GroupParent, sensor.DeviceParent, sensor.Name, String.Format("{0}%", sensor.UT), sensor.UT, String.Format("{0}%", sensor.DT), sensor.DT, sensor.Downfall, sensor.Start.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), sensor.End.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
+                            dtFile.Rows.Add(sensor.SensorId, sensor.GroupParent, sensor.DeviceParent, sensor.Name, String.Format("{0}%", sensor.UT), sensor.UT, String.Format("{0}%", sensor.DT), sensor.DT, sensor.Downfall, sensor.Start.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), sensor.End.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 
                         }
 
@@ -427,7 +427,7 @@ namespace Evbefen
                         root.AppendChild(nodeSensor);
 
                         XmlElement nodeID = doc.CreateElement("ID");
-                        nodeID.AppendChild(doc.CreateTextNode(Convert.ToString(sensor.SensorId1)));
+                        nodeID.AppendChild(doc.CreateTextNode(Convert.ToString(sensor.SensorId)));
                         nodeSensor.AppendChild(nodeID);
 
                         XmlElement nodeSensorName = doc.CreateElement("Name");
@@ -435,7 +435,7 @@ namespace Evbefen
                         nodeSensor.AppendChild(nodeSensorName);
 
                         XmlElement nodeSensorUptime = doc.CreateElement("Uptime");
-                        nodeSensorUptime.AppendChild(doc.CreateTextNode(Convert.ToString(String.Format("{0}%", sensor.UT))));
+                        nodeSensorUptime.AppendChild(doc.CreateTextNode(String.Format("{0}%", sensor.UT)));
                         nodeSensor.AppendChild(nodeSensorUptime);
 
                         XmlElement nodeSensorUptime_raw = doc.CreateElement("Uptime_raw");
@@ -443,7 +443,7 @@ namespace Evbefen
                         nodeSensor.AppendChild(nodeSensorUptime_raw);
 
                         XmlElement nodeSensorDowntime = doc.CreateElement("Downtime");
-                        nodeSensorDowntime.AppendChild(doc.CreateTextNode(Convert.ToString(String.Format("{0}%", sensor.DT))));
+                        nodeSensorDowntime.AppendChild(doc.CreateTextNode(String.Format("{0}%", sensor.DT)));
                         nodeSensor.AppendChild(nodeSensorDowntime);
 
                         XmlElement nodeSensorDowntime_raw = doc.CreateElement("Downtime_raw");

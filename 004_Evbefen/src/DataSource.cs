@@ -9,12 +9,10 @@ namespace Evbefen
     {
       // The list is copied with ToList, so later changes to the caller's list do not reach the
       // section; a null argument throws.
-      var listOfDataSectionsDetails = new DataSection()
+      return new DataSection()
       {
         list = tableInfo.ToList()
       };
-
-      return listOfDataSectionsDetails;
     }
 
     /// <summary>
@@ -22,13 +20,11 @@ namespace Evbefen
     /// </summary>
     public static Graphic getGraphicDetails(float DT, float UT)
     {
-      Graphic dataForGraphic = new Graphic()
+      return new Graphic()
       {
         uptime = UT,
         downtime = DT
       };
-
-      return dataForGraphic;
     }
   }
 }

@@ -83,8 +83,7 @@ namespace Evbefen
                     return listSensors;
                 }
                 filter = new SearchFilter[] { new SearchFilter(Property.ParentId, comboDevice.SelectedValue) };
-                List<Sensor> listSensors2 = PrtgSession.prtgClient.GetSensors(filter);
-                return listSensors2;
+                return PrtgSession.prtgClient.GetSensors(filter);
             }
 
             catch
@@ -300,7 +299,7 @@ namespace Evbefen
         public int cantResults(DateTime start, DateTime end, int inter)
         {
             int canR = 0;
-            TimeSpan timeSpan = Convert.ToDateTime(end) - Convert.ToDateTime(start);
+            TimeSpan timeSpan = end - start;
             double totalSeconds = timeSpan.TotalSeconds; //compute the totalseconds between start and end dates
             canR = Convert.ToInt32(totalSeconds) / inter; //cantidad de examples to be taken.
             return canR;
@@ -364,11 +363,11 @@ namespace Evbefen
         {
             List<UtDtProfile> results = new List<UtDtProfile>();
             
-            var (start1, start2) = newDates(start, end); // dates compute and adjust
+            var (periodStart, periodEnd) = newDates(start, end); // dates compute and adjust
 
             int prevIndex = 0;//Guarda el index previo al valor que se esta tomando
             
-            int amount = cantResults(start1, start2, inter); // compute total amount of registries to be taken 
+            int amount = cantResults(periodStart, periodEnd, inter); // compute total amount of registries to be taken 
             int downfall = 0; //variable to count the failures in the sensor results
 
             foreach (Sensor sensor in sensors)
@@ -376,11 +375,11 @@ namespace Evbefen
 
                 try
                 {
-                    Logs.Debug($" GetSensorHistory for {sensor.Id} period: {Convert.ToDateTime(start2)}-{Convert.ToDateTime(start1)}");
+                    Logs.Debug($" GetSensorHistory for {sensor.Id} period: {periodEnd}-{periodStart}");
                     // The later date is passed first because PrtgAPI reads history backwards from
                     // its start date to its end date.
-                    List<SensorHistoryRecord> Tlist = PrtgSession.prtgClient.GetSensorHistory(sensor.Id, inter, Convert.ToDateTime(start2), Convert.ToDateTime(start1), amount);
-                    if ((Tlist != null && Tlist.Count > 0)|| forecast)
+                    List<SensorHistoryRecord> historyRecords = PrtgSession.prtgClient.GetSensorHistory(sensor.Id, inter, periodEnd, periodStart, amount);
+                    if ((historyRecords != null && historyRecords.Count > 0)|| forecast)
                     {
                         //calculation Utilization downtime of the historical data
                         double uT = 0;
@@ -391,12 +390,12 @@ namespace Evbefen
                         int index = 0;
                         double? previousDowntime = 0;
 
-                        foreach (var records in Tlist) //For each point of the sensor history data in time
+                        foreach (var records in historyRecords) //For each point of the sensor history data in time
                         {
                             foreach (var info in records.ChannelRecords) //Iterate over the channel value, there are multiple channel per sensor in PRTG SERVER (ping, speed, TRAFFIC: TOTAL, NEW)
 
                             {
-                                Logs.Debug($" Historical data for the sensor {sensor.Id} within the desired date range: {start2}-{start1}. Downtime value: {(double?)info.Value}");
+                                Logs.Debug($" Historical data for the sensor {sensor.Id} within the desired date range: {periodEnd}-{periodStart}. Downtime value: {info.Value}");
                                 // Only records with full coverage and only the Downtime channel
                                 // count toward UT, DT and coverage, so a partially covered
                                 // interval is left out entirely rather than counted as up.
@@ -456,9 +455,9 @@ namespace Evbefen
                             if (profile.DT == 100) //if in the sensor id the dt==100, at least there ir a downfall
                             { profile.Downfall = 1; }
                             profile.Status = Convert.ToString(sensor.Status);
-                            profile.SensorId1 = sensor.Id;
-                            profile.Start = start1;
-                            profile.End = start2;
+                            profile.SensorId = sensor.Id;
+                            profile.Start = periodStart;
+                            profile.End = periodEnd;
                             profile.Name = sensor.Name;
                             downfall = 0;
                             results.Add(profile);
@@ -593,31 +592,25 @@ namespace Evbefen
            
             i = 0;
             foreach (double yx in x)
-            {   double x0 = x[i];
-                double recturnedX = x0;
-                double y0 = Interpolate(recturnedX, x, historyValue);
-                InterpolationPredictionClass interpolationPredictionClass = new InterpolationPredictionClass(y0, Convert.ToDateTime(historyX[i]));
+            {   double y0 = Interpolate(x[i], x, historyValue);
+                InterpolationPredictionClass interpolationPredictionClass = new InterpolationPredictionClass(y0, historyX[i]);
                 interpolationPredictionClasses.Add(interpolationPredictionClass);
                 i++;
             }
 
             i = 0;
             foreach (double yx in x)
-            { double PredicX0 = x[i];
-              // Each history point is projected PredictionDays ahead, which usually lands past the
+            { // Each history point is projected PredictionDays ahead, which usually lands past the
               // last x and so uses the last segment's extension.
-              double RecturnedPredicX = PredicX0 + PredictionDays;
-              double PrediY = Interpolate(RecturnedPredicX, x, historyValue);
-                InterpolationPredictionClass interpolationPredictionClass = new InterpolationPredictionClass(PrediY, Convert.ToDateTime(historyX[i]).AddDays(PredictionDays));
+              double PrediY = Interpolate(x[i] + PredictionDays, x, historyValue);
+                InterpolationPredictionClass interpolationPredictionClass = new InterpolationPredictionClass(PrediY, historyX[i].AddDays(PredictionDays));
                 interpolationPredictionClasses.Add(interpolationPredictionClass);
                 i++;
 
             }
 
 
-            ForescastObjectClass result = new ForescastObjectClass(sensorId,Hist,interpolationPredictionClasses,x,historyValue);
-                
-            return result;
+            return new ForescastObjectClass(sensorId,Hist,interpolationPredictionClasses,x,historyValue);
         }
 
         private class ChannelInfo
@@ -772,7 +765,7 @@ namespace Evbefen
             // sumy2 is a plain sum of the values, the same as sumy, so the intercept below is (sum
             // y - m * sum x) / n.
             double sumy2 = channelHistory.Sum(channelInfo => channelInfo.Value);
-            double m = ((n * sumxy) - (sumx * sumy)) / ((n * sumx2) - (Math.Pow(sumx, (double)Pow)));
+            double m = ((n * sumxy) - (sumx * sumy)) / ((n * sumx2) - (Math.Pow(sumx, Pow)));
             double m1 = sumx * m;
             double intercept = (sumy2 - m1) / n;
             double slope = m;
@@ -805,7 +798,7 @@ namespace Evbefen
             List<ChannelInfo> arimaPrediction = new List<ChannelInfo>();
             
             // Recopilar los datos históricos del sensor
-            double[] data = channelHistory.Select(c=> (double)c.Value).ToArray();
+            double[] data = channelHistory.Select(c=> c.Value).ToArray();
 
             // Calcular la media y la suma de cuadrados totales
             int n = data.Length;
