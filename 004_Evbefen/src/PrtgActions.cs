@@ -629,9 +629,8 @@ namespace Evbefen
         {
 
             PlotView result = null;
-            List<Channel> channels = new List<Channel>();
             // history must not be empty, because its first record supplies the sensor id.
-            channels = PrtgSession.prtgClient.GetChannels(history[0].SensorId);
+            List<Channel> channels = PrtgSession.prtgClient.GetChannels(history[0].SensorId);
             Channel channel = channels.Find(c => c.Name.Equals(channelName));
 
             List<ChannelInfo> channelHistory = new List<ChannelInfo>();
@@ -762,12 +761,9 @@ namespace Evbefen
             double sumy = channelHistory.Sum(channelInfo => channelInfo.Value);
             double sumxy = channelHistory.Sum(channelInfo => channelInfo.Index * channelInfo.Value);
             double sumx2 = channelHistory.Sum(channelInfo => Math.Pow(channelInfo.Index, Pow));
-            // sumy2 is a plain sum of the values, the same as sumy, so the intercept below is (sum
-            // y - m * sum x) / n.
-            double sumy2 = channelHistory.Sum(channelInfo => channelInfo.Value);
             double m = ((n * sumxy) - (sumx * sumy)) / ((n * sumx2) - (Math.Pow(sumx, Pow)));
             double m1 = sumx * m;
-            double intercept = (sumy2 - m1) / n;
+            double intercept = (sumy - m1) / n;
             double slope = m;
             DateTime first = channelHistory.OrderBy(c => c.Day).First().Day;
 
